@@ -1,0 +1,7 @@
+namespace Galmevia.Web
+{
+    public partial class CallDuplexService
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Galmevia.Web
+{
+    public partial class ShowCometJQuery
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Label _receiveCometMsg;
+    }
+}

@@ -25,10 +25,10 @@ namespace CyviVo.Web
             {
 
                 aesAlg = new RijndaelManaged();
+               aesAlg.BlockSize = 256;
                 aesAlg.Key = key;
                 aesAlg.IV = iv;
 
-               aesAlg.BlockSize = 256;
                aesAlg.Mode = CipherMode.CBC;
                aesAlg.Padding = PaddingMode.None;
                aesAlg.FeedbackSize = 256;
@@ -43,7 +43,7 @@ namespace CyviVo.Web
                 {
                     using (StreamWriter swStream = new StreamWriter(csStream))
                     {
-                        swStream.Write(Encoding.ASCII.GetBytes(plainText));
+                        swStream.Write(plainText);
                     }
                 }
             }
@@ -73,10 +73,10 @@ namespace CyviVo.Web
             try
             {
                 aesAlg = new RijndaelManaged();
+                aesAlg.BlockSize = 256;                
                 aesAlg.Key = key;
                 aesAlg.IV = iv;
 
-                aesAlg.BlockSize = 256;                
                 aesAlg.Mode = CipherMode.CBC;
                 aesAlg.Padding = PaddingMode.None;
                 aesAlg.FeedbackSize = 256;
@@ -86,11 +86,11 @@ namespace CyviVo.Web
                 using (MemoryStream msDecrypt = new MemoryStream(cipherText))
                 {
 
-                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write))
+                    using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                     {
                         byte[] fromEncrypt = new byte[cipherText.Length];
-                        csDecrypt.Write(fromEncrypt,0,fromEncrypt.Length);
-                        plainText = Encoding.ASCII.GetString(fromEncrypt, 0, fromEncrypt.Length);
+                        int read = csDecrypt.Read(fromEncrypt,0,fromEncrypt.Length);
+                        plainText = Encoding.ASCII.GetString(fromEncrypt, 0, read);
                     }
 
                     

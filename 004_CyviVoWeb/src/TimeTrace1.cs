@@ -26,7 +26,7 @@ namespace CyviVo.Web
         public static void WriteLine(bool isWrite, string message)
         {
           
-            Trace.WriteLine(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
+            Trace.WriteLineIf(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
                             ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
                             message);
         }
@@ -34,7 +34,7 @@ namespace CyviVo.Web
         public static void WriteLine(int indentLevel, bool isWrite, string message)
         {
             Trace.IndentLevel = indentLevel;
-            Trace.WriteLine(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
+            Trace.WriteLineIf(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
                             ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
                             message);
         }

@@ -6,6 +6,9 @@ using System.Text;
 using CyviVo.Web;
 using Xunit;
 
+// The tests share Trace's listeners, the queue and the comet server's port.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class DatabaseHandlerTests

@@ -1,0 +1,113 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Messaging;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using CyviVo.Web;
+using Galmevia.Web;
+using Xunit;
+
+namespace Tests
+{
+    // The comet server as its Main joins it, on the CometServer setting, with the queue relay.
+    public class CometServerFixture : IDisposable
+    {
+        private class TestMessageLoop : MessageLoop
+        {
+            public void Abort() { _messageHandlingThread.Abort(); }
+        }
+
+        private class TestCometServer : CometServer
+        {
+            public TestCometServer() : base(ConfigurationManager.AppSettings["CometServer"]) { }
+            public void Close() { _listener.Close(); }
+        }
+
+        private readonly TestCometServer _server = new TestCometServer();
+        private readonly TestMessageLoop _messageLoop;
+
+        public static MessageQueue Queue = new MessageQueue(ConfigurationManager.AppSettings["IntranetBannerQueue"]);
+
+        public CometServerFixture()
+        {
+            Queue.Purge();
+            _server.Start();
+            _messageLoop = new TestMessageLoop();
+            _messageLoop.SendMessageEvent += _server.SendMessage;
+        }
+
+        // Sends as CallComet.aspx does.
+        public static void SendToQueue(string text)
+        {
+            Queue.Send(new System.Messaging.Message(text, new XmlMessageFormatter(new Type[] { typeof(string) })));
+        }
+
+        // Posts to the comet server and waits there for the reply.
+        public static Task<string> Post(string url, string body, string contentType)
+        {
+            Task<string> reply = Task.Run(() =>
+            {
+                WebClient client = new WebClient();
+                client.Headers[HttpRequestHeader.ContentType] = contentType;
+                return client.UploadString(url, body);
+            });
+            Thread.Sleep(500);
+            return reply;
+        }
+
+        public void Dispose()
+        {
+            _messageLoop.Abort();
+            _server.Close();
+        }
+    }
+
+    public class CometServerTests : IClassFixture<CometServerFixture>
+    {
+        private static readonly string CometUrl = ConfigurationManager.AppSettings["CometServer"];
+
+        [Fact]
+        public async Task QueuedMessageReachesWaitingClientsAsTextAndJson()
+        {
+            Task<string> text = CometServerFixture.Post(CometUrl, "", "text/plain");
+            Task<string> json = CometServerFixture.Post(CometUrl, "", "application/json; charset=utf-8");
+
+            CometServerFixture.SendToQueue("queued banner");
+
+            Assert.Equal("queued banner", await text);
+            Assert.StartsWith("{\"Message\":\"queued banner\",\"Timestamp\":\"\\/Date(", await json);
+            Assert.Equal("queued banner", QueueMessage.Instance.Message);
+            Assert.Equal("queued banner", QueueMessage.Instance.Messages[QueueMessage.Instance.Messages.Count - 1].Message);
+        }
+
+        [Fact]
+        public async Task PostedMessageReachesItsSenderAndOtherClients()
+        {
+            Task<string> waiting = CometServerFixture.Post(CometUrl, "", "text/plain");
+            Task<string> sender = CometServerFixture.Post(CometUrl, "posted banner", "text/plain");
+
+            Assert.Equal("posted banner", await sender);
+            Assert.Equal("posted banner", await waiting);
+        }
+    }
+
+    public class MessageProcessorTests
+    {
+        private class TestMessageProcessor : MessageProcessor
+        {
+            public bool Join() { return _msgQueueThread.Join(TimeSpan.FromSeconds(10)); }
+        }
+
+        [Fact]
+        public void TakesOneMessageOffTheQueue()
+        {
+            CometServerFixture.Queue.Purge();
+            CometServerFixture.SendToQueue("processed banner");
+
+            Assert.True(new TestMessageProcessor().Join());
+        }
+    }
+}

@@ -3,6 +3,7 @@ using System.ServiceModel;
 
 namespace CyviVo.Web
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     public class CometService : ICometService
     {
         protected List<ICometClient> _clients = new List<ICometClient>();

@@ -3,7 +3,7 @@ namespace Galmevia.Web.CometService {
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="CompositeType", Namespace="http://schemas.datacontract.org/2004/07/Galmevia.Web")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="CompositeType", Namespace="http://schemas.datacontract.org/2004/07/CyviVo.Web")]
     [System.SerializableAttribute()]
     public partial class CompositeType : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
         
@@ -70,17 +70,17 @@ namespace Galmevia.Web.CometService {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="Galmevia.Web", ConfigurationName="CometService.ICometService", CallbackContract=typeof(Galmevia.Web.CometService.ICometServiceCallback))]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="CyviVo.Web", ConfigurationName="CometService.ICometService", CallbackContract=typeof(Galmevia.Web.CometService.ICometServiceCallback))]
     public interface ICometService {
         
-        [System.ServiceModel.OperationContractAttribute(Action="Galmevia.Web/ICometService/Send", ReplyAction="Galmevia.Web/ICometService/SendResponse")]
+        [System.ServiceModel.OperationContractAttribute(Action="CyviVo.Web/ICometService/Send", ReplyAction="CyviVo.Web/ICometService/SendResponse")]
         void Send(Galmevia.Web.CometService.CompositeType msg);
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public interface ICometServiceCallback {
         
-        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="Galmevia.Web/ICometService/Receive")]
+        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="CyviVo.Web/ICometService/Receive")]
         void Receive(Galmevia.Web.CometService.CompositeType msg);
     }
 

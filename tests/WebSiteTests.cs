@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using Galmevia.Web;
+using Xunit;
+
+namespace Tests
+{
+    public class WebSiteTests : IClassFixture<CometServerFixture>, IDisposable
+    {
+        private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        private static readonly string Site = Path.Combine(Root, "002_GalmeviaWeb/src");
+        private const string SiteUrl = "http://127.0.0.1:8080/";
+
+        private Process _fastCgi;
+
+        private static Process Run(string program, string arguments)
+        {
+            return Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, WorkingDirectory = Root });
+        }
+
+        // Starts the site as the README does: fastcgi-mono-server4 behind nginx.
+        private void StartSite()
+        {
+            _fastCgi = Run("fastcgi-mono-server4", "/applications=/:" + Site + " /socket=tcp:127.0.0.1:9000");
+            Run("nginx", "-p 002_GalmeviaWeb -c nginx.conf").WaitForExit();
+            for (int tries = 0; ; tries++)
+            {
+                try
+                {
+                    new WebClient().DownloadString(SiteUrl + "CallDuplexService.aspx");
+                    return;
+                }
+                catch (WebException) when (tries < 60)
+                {
+                    Thread.Sleep(500);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (_fastCgi != null)
+            {
+                Run("nginx", "-p 002_GalmeviaWeb -c nginx.conf -s stop").WaitForExit();
+                _fastCgi.Kill();
+            }
+        }
+
+        [Fact]
+        public async Task TypedBannerReachesAWaitingProxyRequest()
+        {
+            StartSite();
+            WebClient browser = new WebClient();
+            string[][] labels =
+            {
+                new[] { "ShowComet", "_receivedMsgLabel" },
+                new[] { "ShowCometJQuery", "_receiveCometMsg" },
+                new[] { "ShowComet2", "_jsCometClient__receivedMsgLabel" },
+                new[] { "ShowComet3", "_jsonCometClient__receivedMsgLabel" },
+                new[] { "ShowComet4", "_jqueryjsonCometClient__receivedMsgLabel" },
+                new[] { "CallDuplexService", "form1" },
+            };
+            foreach (string[] label in labels)
+            {
+                Assert.Contains("id=\"" + label[1] + "\"", browser.DownloadString(SiteUrl + label[0] + ".aspx"));
+            }
+
+            Task<string> proxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "text/plain;charset=UTF-8");
+
+            string form = browser.DownloadString(SiteUrl + "CallComet.aspx");
+            NameValueCollection fields = new NameValueCollection();
+            foreach (Match hidden in Regex.Matches(form, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+            {
+                fields[hidden.Groups[1].Value] = hidden.Groups[2].Value;
+            }
+            fields["_sendCometMsgTextBox"] = "typed banner";
+            fields["_sendMsgButton"] = "Send";
+            string page = Encoding.UTF8.GetString(browser.UploadValues(SiteUrl + "CallComet.aspx", fields));
+
+            Assert.DoesNotContain("Exception", page);
+            Assert.Equal("typed banner", await proxy);
+        }
+
+        [Fact]
+        public async Task SendToCometServerPostsDataXml()
+        {
+            Task<string> waiting = CometServerFixture.Post("http://localhost:1802/", "", "text/plain");
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Site;
+            try
+            {
+                new WebCometClient().SendToCometServer();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Assert.Contains("<message>Banner from Data.xml</message>", await waiting);
+            Assert.StartsWith("<?xml", await waiting);
+        }
+    }
+}

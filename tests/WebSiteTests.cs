@@ -56,6 +56,7 @@ namespace Tests
         [Fact]
         public async Task TypedBannerReachesAWaitingProxyRequest()
         {
+            ServicePointManager.DefaultConnectionLimit = 10;
             StartSite();
             WebClient browser = new WebClient();
             string[][] labels =
@@ -72,7 +73,10 @@ namespace Tests
                 Assert.Contains("id=\"" + label[1] + "\"", browser.DownloadString(SiteUrl + label[0] + ".aspx"));
             }
 
+            // More waiting pages than Mono's two connections a host, one of them asking for JSON.
             Task<string> proxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "text/plain;charset=UTF-8");
+            Task<string> jsonProxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "application/json");
+            Task<string> thirdProxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "text/plain;charset=UTF-8");
 
             string form = browser.DownloadString(SiteUrl + "CallComet.aspx");
             NameValueCollection fields = new NameValueCollection();
@@ -86,6 +90,8 @@ namespace Tests
 
             Assert.DoesNotContain("Exception", page);
             Assert.Equal("typed banner", await proxy);
+            Assert.Equal("typed banner", await thirdProxy);
+            Assert.StartsWith("{\"Message\":\"typed banner\"", await jsonProxy);
         }
 
         [Fact]

@@ -33,10 +33,25 @@ namespace Tests
 
         public CometServerFixture()
         {
-            Queue.Purge();
+            Drain();
             _server.Start();
             _messageLoop = new TestMessageLoop();
             _messageLoop.SendMessageEvent += _server.SendMessage;
+        }
+
+        // Takes what earlier runs left on the queue; Purge fails where no receive has declared it yet.
+        public static void Drain()
+        {
+            try
+            {
+                while (true)
+                {
+                    Queue.Receive(TimeSpan.FromMilliseconds(200));
+                }
+            }
+            catch (MessageQueueException)
+            {
+            }
         }
 
         // Sends as CallComet.aspx does.
@@ -104,7 +119,7 @@ namespace Tests
         [Fact]
         public void TakesOneMessageOffTheQueue()
         {
-            CometServerFixture.Queue.Purge();
+            CometServerFixture.Drain();
             CometServerFixture.SendToQueue("processed banner");
 
             Assert.True(new TestMessageProcessor().Join());

@@ -1,9 +1,7 @@
 using System;
 using System.Configuration;
-using System.IO;
 using System.Messaging;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using CyviVo.Web;

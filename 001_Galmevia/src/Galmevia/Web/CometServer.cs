@@ -26,13 +26,14 @@ namespace Galmevia.Web
 
         public static void Main()
         {
-            CometServer server = new CometServer(ConfigurationManager.AppSettings["CometServer"]);
+            string prefix = ConfigurationManager.AppSettings["CometServer"];
+            CometServer server = new CometServer(prefix);
             server.Start();
 
             MessageLoop messageLoop = new MessageLoop();
             messageLoop.SendMessageEvent += server.SendMessage;
 
-            Trace.WriteLine("Comet server listening on " + ConfigurationManager.AppSettings["CometServer"]);
+            Trace.WriteLine("Comet server listening on " + prefix);
             Thread.Sleep(Timeout.Infinite);
         }
 
@@ -88,16 +89,17 @@ namespace Galmevia.Web
                 _waitingClients.Clear();
             }
 
+            byte[] textBody = Encoding.UTF8.GetBytes(cometMessage.Message);
+            byte[] jsonBody = Encoding.UTF8.GetBytes(new JavaScriptSerializer().Serialize(cometMessage));
             foreach (Client client in clients)
             {
-                string text = client.Request.Format == MessageFormat.json ?
-                    new JavaScriptSerializer().Serialize(cometMessage) : cometMessage.Message;
-                byte[] body = Encoding.UTF8.GetBytes(text);
+                bool json = client.Request.Format == MessageFormat.json;
+                byte[] body = json ? jsonBody : textBody;
                 try
                 {
                     HttpListenerResponse response = client.Context.Response;
                     response.StatusCode = (int)Status.OK;
-                    response.ContentType = client.Request.Format == MessageFormat.json ? "application/json" : "text/plain";
+                    response.ContentType = json ? "application/json" : "text/plain";
                     response.ContentLength64 = body.Length;
                     response.OutputStream.Write(body, 0, body.Length);
                     response.Close();

@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Messaging;
 using System.Net;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using CyviVo.Web;
@@ -63,7 +65,7 @@ namespace Tests
         {
             Task<string> reply = Task.Run(() =>
             {
-                WebClient client = new WebClient();
+                WebClient client = new WebClient { Encoding = Encoding.UTF8 };
                 client.Headers[HttpRequestHeader.ContentType] = contentType;
                 return client.UploadString(url, body);
             });
@@ -104,6 +106,17 @@ namespace Tests
 
             Assert.Equal("posted banner", await sender);
             Assert.Equal("posted banner", await waiting);
+        }
+
+        [Fact]
+        public async Task UnreadableQueueMessageIsSkipped()
+        {
+            Task<string> text = CometServerFixture.Post(CometUrl, "", "text/plain");
+
+            CometServerFixture.Queue.Send(new System.Messaging.Message { BodyStream = new MemoryStream(Encoding.UTF8.GetBytes("plain text, not XML")) });
+            CometServerFixture.SendToQueue("banner after it");
+
+            Assert.Equal("banner after it", await text);
         }
     }
 

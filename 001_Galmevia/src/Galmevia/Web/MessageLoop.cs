@@ -36,8 +36,8 @@ namespace Galmevia.Web
         }
 
         /// <summary>
-        /// Runs until an exception occurs; after one is logged the thread ends and no more messages
-        /// are received.
+        /// Runs until receiving from the queue fails; after that is logged the thread ends and no
+        /// more messages are received.
         /// </summary>
         private void messageLoop()
         {
@@ -53,31 +53,38 @@ namespace Galmevia.Web
 
                     Trace.WriteLineIf(_traceSwitch.TraceInfo, "Message retrieved from the message queue.");
 
-                    // Put event arguments into a new instance.
-                    SendMessageEventArgs args = new SendMessageEventArgs();
-                    // This is local time at receipt, not the time the message was sent.
-                    args.Timestamp = DateTime.Now;
-
-                    // The queue is always XML, not TEXT!!
-                    queueMessage.Formatter = new XmlMessageFormatter(new Type[] { typeof(string) });
-                    // The formatter must be set before Body is read, or the body cannot be
-                    // deserialized as a string.
-                    string messageBody = queueMessage.Body.ToString();
-                    args.Message = messageBody;
-
-                    // Copy the event to local variable to avoid null reference.
-                    SendMessageEventHandler localSendMessageEvent = SendMessageEvent;
-
-                    // Determine whether there are listeners for the event.
-                    if (localSendMessageEvent != null)
+                    try
                     {
-                        // Handlers run on the receive thread, so a slow or throwing handler delays
-                        // or stops the loop.
-                        localSendMessageEvent(this, args);
-                        Trace.WriteLineIf(_traceSwitch.TraceVerbose, "Message loop raised SendMessage event.");
-                    }
+                        // Put event arguments into a new instance.
+                        SendMessageEventArgs args = new SendMessageEventArgs();
+                        // This is local time at receipt, not the time the message was sent.
+                        args.Timestamp = DateTime.Now;
 
-                    Trace.WriteLineIf(_traceSwitch.TraceInfo, "Message is: " + messageBody);
+                        // The queue is always XML, not TEXT!!
+                        queueMessage.Formatter = new XmlMessageFormatter(new Type[] { typeof(string) });
+                        // The formatter must be set before Body is read, or the body cannot be
+                        // deserialized as a string.
+                        string messageBody = queueMessage.Body.ToString();
+                        args.Message = messageBody;
+
+                        // Copy the event to local variable to avoid null reference.
+                        SendMessageEventHandler localSendMessageEvent = SendMessageEvent;
+
+                        // Determine whether there are listeners for the event.
+                        if (localSendMessageEvent != null)
+                        {
+                            // Handlers run on the receive thread, so a slow handler delays the loop.
+                            localSendMessageEvent(this, args);
+                            Trace.WriteLineIf(_traceSwitch.TraceVerbose, "Message loop raised SendMessage event.");
+                        }
+
+                        Trace.WriteLineIf(_traceSwitch.TraceInfo, "Message is: " + messageBody);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A message that cannot be read or handled is logged and skipped.
+                        Trace.WriteLineIf(_traceSwitch.TraceError, ex.ToString(), "COMET Server");
+                    }
                 }
             }
             catch (Exception ex)

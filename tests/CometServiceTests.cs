@@ -39,11 +39,15 @@ namespace Tests
 
                 firstClient.Send(new Galmevia.Web.CometService.CompositeType { StringValue = "one" });
                 secondClient.Send(new Galmevia.Web.CometService.CompositeType { StringValue = "two" });
+                firstClient.Send(new Galmevia.Web.CometService.CompositeType { StringValue = "three" });
+                Thread.Sleep(1000);
+                firstClient.Abort();
+                Thread.Sleep(1000);
+                secondClient.Send(new Galmevia.Web.CometService.CompositeType { StringValue = "four" });
                 Thread.Sleep(1000);
 
-                Assert.Equal(new[] { "one", "two" }, first.Received);
-                Assert.Equal(new[] { "two" }, second.Received);
-                firstClient.Abort();
+                Assert.Equal(new[] { "one", "two", "three" }, first.Received);
+                Assert.Equal(new[] { "two", "three", "four" }, second.Received);
                 secondClient.Abort();
             }
             finally

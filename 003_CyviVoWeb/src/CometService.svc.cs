@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
@@ -10,13 +11,25 @@ namespace CyviVo.Web
 
         public void Send(CompositeType msg)
         {
-            // The caller is added before the loop, so the sender also receives its own message.
-            _clients.Add(OperationContext.Current.GetCallbackChannel<ICometClient>());
-
-            foreach (ICometClient client in _clients)
+            // The caller is added once, before the loop, so the sender also receives its own message.
+            ICometClient caller = OperationContext.Current.GetCallbackChannel<ICometClient>();
+            if (!_clients.Exists(client => ((IContextChannel)client).SessionId == OperationContext.Current.SessionId))
             {
-                // Each registered channel gets the same msg instance.
-                client.Receive(msg);
+                _clients.Add(caller);
+            }
+
+            foreach (ICometClient client in _clients.ToArray())
+            {
+                // Each registered channel gets the same msg instance; one whose caller has gone is
+                // dropped.
+                try
+                {
+                    client.Receive(msg);
+                }
+                catch (Exception)
+                {
+                    _clients.Remove(client);
+                }
             }
         }
     }

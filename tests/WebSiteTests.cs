@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Web.UI;
 using Galmevia.Web;
 using Xunit;
 
@@ -16,7 +17,7 @@ namespace Tests
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
         private static readonly string Site = Path.Combine(Root, "002_GalmeviaWeb/src");
-        private const string SiteUrl = "http://127.0.0.1:8080/";
+        internal const string SiteUrl = "http://127.0.0.1:8080/";
 
         private Process _fastCgi;
 
@@ -26,7 +27,7 @@ namespace Tests
         }
 
         // Starts the site as the README does: fastcgi-mono-server4 behind nginx.
-        private void StartSite()
+        internal void StartSite()
         {
             _fastCgi = Run("fastcgi-mono-server4", "/applications=/:" + Site + " /socket=tcp:127.0.0.1:9000");
             Run("nginx", "-p 002_GalmeviaWeb -c nginx.conf").WaitForExit();
@@ -84,19 +85,42 @@ namespace Tests
             {
                 fields[hidden.Groups[1].Value] = hidden.Groups[2].Value;
             }
-            fields["_sendCometMsgTextBox"] = "typed banner";
+            fields["_sendCometMsgTextBox"] = "typed bännér";
             fields["_sendMsgButton"] = "Send";
             string page = Encoding.UTF8.GetString(browser.UploadValues(SiteUrl + "CallComet.aspx", fields));
 
             Assert.DoesNotContain("Exception", page);
-            Assert.Equal("typed banner", await proxy);
-            Assert.Equal("typed banner", await thirdProxy);
-            Assert.StartsWith("{\"Message\":\"typed banner\"", await jsonProxy);
+            Assert.Equal("typed bännér", await proxy);
+            Assert.Equal("typed bännér", await thirdProxy);
+            Assert.StartsWith("{\"Message\":\"typed bännér\"", await jsonProxy);
+        }
+
+        // Loads the control on a page in an AppDomain of its own: a Page made outside ASP.NET
+        // leaves Mono reading the domain's settings from a missing Web.config.
+        public class CometClientPage : MarshalByRefObject
+        {
+            private class LoadedCometClient : WebCometClient
+            {
+                public void LoadPage() { Page_Load(this, EventArgs.Empty); }
+            }
+
+            public string Load(string cometUrl, string message)
+            {
+                LoadedCometClient client = new LoadedCometClient { CometUrl = cometUrl, MessageToSend = message };
+                new Page().Controls.Add(client);
+                client.LoadPage();
+                return client.MessageReceived;
+            }
         }
 
         [Fact]
-        public async Task SendToCometServerPostsDataXml()
+        public async Task WebCometClientPostsItsMessageAndDataXml()
         {
+            AppDomain domain = AppDomain.CreateDomain("page", null, AppDomain.CurrentDomain.SetupInformation);
+            CometClientPage page = (CometClientPage)domain.CreateInstanceAndUnwrap(typeof(CometClientPage).Assembly.FullName, typeof(CometClientPage).FullName);
+            Assert.Equal("typed banner", page.Load("http://localhost:1802/", "typed banner"));
+            AppDomain.Unload(domain);
+
             Task<string> waiting = CometServerFixture.Post("http://localhost:1802/", "", "text/plain");
             string current = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Site;
@@ -111,6 +135,21 @@ namespace Tests
 
             Assert.Contains("<message>Banner from Data.xml</message>", await waiting);
             Assert.StartsWith("<?xml", await waiting);
+        }
+    }
+
+    // No comet server listens while this class runs.
+    public class CometProxyWithoutServerTests
+    {
+        [Fact]
+        public async Task UnreachableCometServerGivesBadGateway()
+        {
+            using (WebSiteTests site = new WebSiteTests())
+            {
+                site.StartSite();
+                WebException error = await Assert.ThrowsAsync<WebException>(() => CometServerFixture.Post(WebSiteTests.SiteUrl + "CometProxy.aspx", "", "text/plain"));
+                Assert.Equal(HttpStatusCode.BadGateway, ((HttpWebResponse)error.Response).StatusCode);
+            }
         }
     }
 }

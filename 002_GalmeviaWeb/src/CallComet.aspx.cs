@@ -30,6 +30,7 @@ namespace Galmevia.Web
                             new System.Messaging.XmlMessageFormatter(new Type[] { typeof(string) }));
 
                 messageQueue.Send(message2);
+                messageQueue.Dispose();
             }
             catch (Exception ex)
             {

@@ -122,7 +122,7 @@ namespace Galmevia.Web
 				// Copy the headers
 				Response.ClearHeaders();
 				// GetResponse throws for error statuses, so control jumps to the catch and no
-				// server headers are copied.
+				// server headers are copied; the catch relays the status.
 				HttpWebResponse cometRes =
 				   (HttpWebResponse)cometReq.GetResponse();
 				for (int i = 0; i < cometRes.Headers.Count; i++)
@@ -149,26 +149,31 @@ namespace Galmevia.Web
 				while (intRead > 0)
 				{
 					byte[] bytSend = new byte[intRead];
-					// Only the bytes actually read are decoded, so stale bytes from earlier chunks
-					// never reach the output.
+					// Only the bytes actually read are written, unchanged, so stale bytes from
+					// earlier chunks never reach the output.
 					Array.Copy(bytRead, bytSend, intRead);
-					string strOut =
-					   Encoding.ASCII.GetString(bytSend);
-					Response.Write(strOut);
+					Response.BinaryWrite(bytSend);
 					intRead = 
 					sCometOut.Read(bytRead, 0, argMessageSize);
 				}
-				// Response.End ends the request by raising ThreadAbortException, so the lines
-				// after it are skipped and the catch logs that exception.
+				// Closed before Response.End, which ends the request by raising
+				// ThreadAbortException, so the lines after it are skipped and the catch logs that
+				// exception.
+				sCometOut.Close();
 				Response.End();
 				System.Diagnostics.Trace.WriteLineIf(_proxySwitch.TraceVerbose, 
 					"Sent Message.");  
-				sCometOut.Close();
 			}
 			catch (Exception argE)
 			{
 				System.Diagnostics.Trace.WriteLine("CometProxy Exception: " + 
 					argE.ToString());
+				// The push server's error status, or 502 when it gave none, reaches the client.
+				if (argE is WebException)
+				{
+					HttpWebResponse errRes = ((WebException)argE).Response as HttpWebResponse;
+					Response.StatusCode = errRes != null ? (int)errRes.StatusCode : (int)HttpStatusCode.BadGateway;
+				}
 			}
 
 			// Tidy up

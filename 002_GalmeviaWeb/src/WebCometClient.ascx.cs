@@ -3,6 +3,7 @@ using System.Net;
 using System.Text;
 using System.Security.Cryptography; 
 using System.Threading;
+using System.Threading.Tasks;
 using System.IO;
 using System.Web;
 using System.Web.UI;
@@ -92,9 +93,10 @@ namespace Galmevia.Web
             // Built first so the background loop has the postback call ready to register.
             _postbackScript = this.Page.ClientScript.GetPostBackEventReference(this, string.Empty);
 
-            // Run on a pool thread so the page does not wait for the long response; the catch
-            // keeps an escaping exception from ending the process.
-            ThreadPool.QueueUserWorkItem(c =>
+            // Run on a pool thread and waited for, so the reply and the postback script are in
+            // place before the page renders; the catch keeps an escaping exception from ending
+            // the process.
+            Task.Run(() =>
             {
                 try
                 {
@@ -104,7 +106,7 @@ namespace Galmevia.Web
                 {
                     string excp = ex.ToString();
                 }
-            });
+            }).Wait();
         }
 
         protected void doPostBack()
@@ -133,15 +135,13 @@ namespace Galmevia.Web
                 _request.Credentials = new NetworkCredential(_username, _password);
                 _request.Method = "POST";
                 _request.ContentType = "text/plain";
-                // The first three bytes are skipped, so the length and the write must both
-                // subtract 3: a 10-byte message sends 7 bytes. Under 3 bytes gives a negative
-                // length, which throws.
-                _request.ContentLength = sendByte.Length - 3;
+                _request.ContentLength = sendByte.Length;
 
                 Thread.Sleep(100);
 
                 Stream stream = _request.GetRequestStream();
-                stream.Write(sendByte, 3, sendByte.Length - 3);
+                stream.Write(sendByte, 0, sendByte.Length);
+                stream.Close();
 
                 // Blocks this pool thread until the server answers.
                 HttpWebResponse response = (HttpWebResponse)_request.GetResponse();
@@ -179,6 +179,7 @@ namespace Galmevia.Web
 
             Stream stream = request.GetRequestStream();
             stream.Write(sendByte, 3, sendByte.Length - 3);
+            stream.Close();
 
             // Only the response is guarded; failures opening the file or writing the request reach
             // the caller.

@@ -28,12 +28,13 @@ namespace Tests
     {
         private readonly CyviVoCryptography _cryptography = new CyviVoCryptography();
 
-        [Fact]
-        public void AesGivesTheTextBack()
+        [Theory]
+        [InlineData("A banner message of 64 bytes, two blocks of the 256-bit cipher!!")]
+        [InlineData("banner text")]
+        public void AesGivesTheTextBack(string plainText)
         {
             byte[] key = Encoding.ASCII.GetBytes("0123456789abcdef0123456789abcdef");
             byte[] iv = Encoding.ASCII.GetBytes("fedcba9876543210fedcba9876543210");
-            string plainText = "A banner message of 64 bytes, two blocks of the 256-bit cipher!!";
 
             byte[] cipherText = _cryptography.EncryptStringToBytesAES(plainText, key, iv);
 

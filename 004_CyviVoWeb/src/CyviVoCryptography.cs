@@ -30,7 +30,7 @@ namespace CyviVo.Web
                 aesAlg.IV = iv;
 
                aesAlg.Mode = CipherMode.CBC;
-               aesAlg.Padding = PaddingMode.None;
+               aesAlg.Padding = PaddingMode.PKCS7;
                aesAlg.FeedbackSize = 256;
 
 
@@ -78,7 +78,7 @@ namespace CyviVo.Web
                 aesAlg.IV = iv;
 
                 aesAlg.Mode = CipherMode.CBC;
-                aesAlg.Padding = PaddingMode.None;
+                aesAlg.Padding = PaddingMode.PKCS7;
                 aesAlg.FeedbackSize = 256;
 
                 ICryptoTransform decryptor = aesAlg.CreateDecryptor(aesAlg.Key, aesAlg.IV);

@@ -8,8 +8,9 @@ namespace CyviVo.Web
     {
         public static void WriteLine(string message)
         {
-            Trace.WriteLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
-                            ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
+            DateTime now = DateTime.Now;
+            Trace.WriteLine(now.ToShortDateString() + " " + now.Hour +
+                            ":" + now.Minute + ":" + now.Second + ":" + now.Millisecond + " " +
                             message);
         }
 
@@ -17,8 +18,9 @@ namespace CyviVo.Web
         public static void WriteLine(int indentLevel, string message)
         {
             Trace.IndentLevel = indentLevel;
-            Trace.WriteLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
-                            ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
+            DateTime now = DateTime.Now;
+            Trace.WriteLine(now.ToShortDateString() + " " + now.Hour +
+                            ":" + now.Minute + ":" + now.Second + ":" + now.Millisecond + " " +
                             message);
         }
 
@@ -26,16 +28,18 @@ namespace CyviVo.Web
         public static void WriteLine(bool isWrite, string message)
         {
           
-            Trace.WriteLineIf(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
-                            ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
+            DateTime now = DateTime.Now;
+            Trace.WriteLineIf(isWrite, now.ToShortDateString() + " " + now.Hour +
+                            ":" + now.Minute + ":" + now.Second + ":" + now.Millisecond + " " +
                             message);
         }
 
         public static void WriteLine(int indentLevel, bool isWrite, string message)
         {
             Trace.IndentLevel = indentLevel;
-            Trace.WriteLineIf(isWrite, DateTime.Now.ToShortDateString() + " " + DateTime.Now.Hour +
-                            ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond + " " +
+            DateTime now = DateTime.Now;
+            Trace.WriteLineIf(isWrite, now.ToShortDateString() + " " + now.Hour +
+                            ":" + now.Minute + ":" + now.Second + ":" + now.Millisecond + " " +
                             message);
         }
 

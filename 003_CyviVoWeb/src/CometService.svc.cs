@@ -12,10 +12,10 @@ namespace CyviVo.Web
         public void Send(CompositeType msg)
         {
             // The caller is added once, before the loop, so the sender also receives its own message.
-            ICometClient caller = OperationContext.Current.GetCallbackChannel<ICometClient>();
-            if (!_clients.Exists(client => ((IContextChannel)client).SessionId == OperationContext.Current.SessionId))
+            string sessionId = OperationContext.Current.SessionId;
+            if (!_clients.Exists(client => ((IContextChannel)client).SessionId == sessionId))
             {
-                _clients.Add(caller);
+                _clients.Add(OperationContext.Current.GetCallbackChannel<ICometClient>());
             }
 
             foreach (ICometClient client in _clients.ToArray())

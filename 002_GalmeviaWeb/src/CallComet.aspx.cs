@@ -26,17 +26,16 @@ namespace Galmevia.Web
 
                 // The body is XML-serialized as a string, so readers must use a formatter that
                 // accepts string.
-                System.Messaging.Message message2 = new System.Messaging.Message(cometMsg,
+                System.Messaging.Message message = new System.Messaging.Message(cometMsg,
                             new System.Messaging.XmlMessageFormatter(new Type[] { typeof(string) }));
 
-                messageQueue.Send(message2);
+                messageQueue.Send(message);
                 messageQueue.Dispose();
             }
             catch (Exception ex)
             {
                 // Failures are written into the page output rather than rethrown.
-                string excp = ex.ToString();
-                Response.Write (excp);
+                Response.Write(ex.ToString());
             }
         }
     }

@@ -61,7 +61,7 @@ namespace Galmevia.Web
 			cometReq.UserAgent = Request.UserAgent;
 			if (bytReq.Length > 0)
 			{
-                cometReq.ContentLength = (long)bytReq.Length;
+                cometReq.ContentLength = bytReq.Length;
 			}
 			else
 			{

@@ -102,10 +102,8 @@ namespace Galmevia.Web
                 {
                     cometMessageLoop();
                 }
-                catch (Exception ex)
-                {
-                    string excp = ex.ToString();
-                }
+                catch (Exception)
+                { }
             }).Wait();
         }
 
@@ -125,8 +123,7 @@ namespace Galmevia.Web
 
                 byte[] sendByte;
                 // ASCII turns any non-ASCII character into '?'.
-                Encoding encoding = Encoding.ASCII;
-                sendByte = encoding.GetBytes(_sendMessage);
+                sendByte = Encoding.ASCII.GetBytes(_sendMessage);
 
                 // Without chunking, the body length must be set before the request stream is
                 // opened.

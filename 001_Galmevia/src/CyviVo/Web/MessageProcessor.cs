@@ -23,7 +23,7 @@ namespace CyviVo.Web
         {
             // Blocks with no timeout until a message arrives; only one message is taken, then the
             // thread ends.
-            System.Messaging.Message m = _intranetBannerQueue.Receive();
+            _intranetBannerQueue.Receive();
 
         }
 

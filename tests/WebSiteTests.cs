@@ -16,7 +16,7 @@ namespace Tests
     public class WebSiteTests : IClassFixture<CometServerFixture>, IDisposable
     {
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-        private static readonly string Site = Path.Combine(Root, "002_GalmeviaWeb/src");
+        private static readonly string Site = Path.Combine(Root, "GalmeviaWeb/src");
         internal const string SiteUrl = "http://127.0.0.1:8080/";
 
         private Process _fastCgi;
@@ -30,7 +30,7 @@ namespace Tests
         internal void StartSite()
         {
             _fastCgi = Run("fastcgi-mono-server4", "/applications=/:" + Site + " /socket=tcp:127.0.0.1:9000");
-            Run("nginx", "-p 002_GalmeviaWeb -c nginx.conf").WaitForExit();
+            Run("nginx", "-p GalmeviaWeb -c nginx.conf").WaitForExit();
             for (int tries = 0; ; tries++)
             {
                 try
@@ -49,7 +49,7 @@ namespace Tests
         {
             if (_fastCgi != null)
             {
-                Run("nginx", "-p 002_GalmeviaWeb -c nginx.conf -s stop").WaitForExit();
+                Run("nginx", "-p GalmeviaWeb -c nginx.conf -s stop").WaitForExit();
                 _fastCgi.Kill();
             }
         }

@@ -17,13 +17,22 @@ namespace Tests
     {
         private class TestMessageLoop : MessageLoop
         {
-            public void Abort() { _messageHandlingThread.Abort(); }
+            // Mono at times loses an abort sent while the thread waits in Receive: abort until it ends.
+            public void Abort()
+            {
+                do
+                {
+                    _messageHandlingThread.Abort();
+                }
+                while (!_messageHandlingThread.Join(1000));
+            }
         }
 
         private class TestCometServer : CometServer
         {
             public TestCometServer() : base(ConfigurationManager.AppSettings["CometServer"]) { }
             public void Close() { _listener.Close(); }
+            public int WaitingClients { get { lock (_waitingClients) { return _waitingClients.Count; } } }
         }
 
         private readonly TestCometServer _server = new TestCometServer();
@@ -51,6 +60,15 @@ namespace Tests
             }
             catch (MessageQueueException)
             {
+            }
+        }
+
+        // Waits until that many requests wait at the comet server, at most ten seconds.
+        public void AwaitClients(int count)
+        {
+            for (int tries = 0; _server.WaitingClients < count && tries < 100; tries++)
+            {
+                Thread.Sleep(100);
             }
         }
 

@@ -19,7 +19,13 @@ namespace Tests
         private static readonly string Site = Path.Combine(Root, "GalmeviaWeb/src");
         internal const string SiteUrl = "http://127.0.0.1:8080/";
 
+        private readonly CometServerFixture _cometServer;
         private Process _fastCgi;
+
+        public WebSiteTests(CometServerFixture cometServer)
+        {
+            _cometServer = cometServer;
+        }
 
         private static Process Run(string program, string arguments)
         {
@@ -29,6 +35,8 @@ namespace Tests
         // Starts the site as the README does: fastcgi-mono-server4 behind nginx.
         internal void StartSite()
         {
+            // Before the site's first request, which fixes the limit of its connections.
+            ServicePointManager.DefaultConnectionLimit = 10;
             _fastCgi = Run("fastcgi-mono-server4", "/applications=/:" + Site + " /socket=tcp:127.0.0.1:9000");
             Run("nginx", "-p GalmeviaWeb -c nginx.conf").WaitForExit();
             for (int tries = 0; ; tries++)
@@ -51,13 +59,13 @@ namespace Tests
             {
                 Run("nginx", "-p GalmeviaWeb -c nginx.conf -s stop").WaitForExit();
                 _fastCgi.Kill();
+                _fastCgi.WaitForExit();
             }
         }
 
         [Fact]
         public async Task TypedBannerReachesAWaitingProxyRequest()
         {
-            ServicePointManager.DefaultConnectionLimit = 10;
             StartSite();
             WebClient browser = new WebClient();
             string[][] labels =
@@ -78,6 +86,7 @@ namespace Tests
             Task<string> proxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "text/plain;charset=UTF-8");
             Task<string> jsonProxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "application/json");
             Task<string> thirdProxy = CometServerFixture.Post(SiteUrl + "CometProxy.aspx", "", "text/plain;charset=UTF-8");
+            _cometServer.AwaitClients(3);
 
             string form = browser.DownloadString(SiteUrl + "CallComet.aspx");
             NameValueCollection fields = new NameValueCollection();
@@ -144,7 +153,7 @@ namespace Tests
         [Fact]
         public async Task UnreachableCometServerGivesBadGateway()
         {
-            using (WebSiteTests site = new WebSiteTests())
+            using (WebSiteTests site = new WebSiteTests(null))
             {
                 site.StartSite();
                 WebException error = await Assert.ThrowsAsync<WebException>(() => CometServerFixture.Post(WebSiteTests.SiteUrl + "CometProxy.aspx", "", "text/plain"));
